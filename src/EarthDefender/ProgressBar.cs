@@ -29,7 +29,7 @@ namespace EarthDefender
 
         void ArrivedEvent(ParkourEventData data)
         {
-            if (data.action == ActionType.ComePassRubbish)
+            if (data.action == ActionType.AppearRubbish)
             {
                 this.step = this.step + 1;
                 // The target is measured from the bar's left end, -barLenght/2.
