@@ -68,6 +68,7 @@ namespace NumbersAround
             // Matches any object whose name contains "Bullet", including names with a suffix.
             if (coll.gameObject.name.Contains("Bullet"))
             {
+                bHit = true;
                 audioSource.PlayOneShot(explosionSound);
                 GetComponent<DistanceJoint2D>().enabled = false;
                 GetComponent<SpriteRenderer>().enabled = false;

@@ -6,14 +6,14 @@ namespace NumbersAround
     {
         void OnBecameInvisible()
         {
-            // Destroys the parent, so the whole bullet goes when off-screen or after hitting an
-            // object named exactly "Balloon".
+            // Destroys the parent, so the whole bullet goes when off-screen or after hitting a
+            // balloon, whose copies are named "Balloon(Clone)".
             DestroyObject(transform.parent.gameObject);
         }
 
         void OnCollisionEnter2D(Collision2D coll)
         {
-            if (coll.gameObject.name == "Balloon")
+            if (coll.gameObject.name.Contains("Balloon"))
             {
                 DestroyObject(transform.parent.gameObject);
             }
