@@ -84,7 +84,7 @@ public class EarthDefenderTests : EngineTest
         float stopped = trash.position.x;
         Host.Frame();
         Assert.Equal(stopped, trash.position.x);
-        Assert.Equal(0, Live<RepeatBackgournd>().speed);
+        Assert.All(Host.Find<RepeatBackgournd>(), b => Assert.Equal(0, b.speed));
         king.gameObject.SendMessage("PushRubbish");
         Assert.True(trash.GetComponent<Animator>().GetBool("Show"));
         trash.gameObject.SendMessage("EndAnimation");
