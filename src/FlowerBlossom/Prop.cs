@@ -49,7 +49,7 @@ namespace FlowerBlossom
             data.action = ActionType.UseProp;
             data.prop = gameObject.name;
             PlantFlowerEventManager.SendNewEvent(data);
-            transform.position = originPos;
+            transform.localPosition = originPos;
         }
 
         private void OnDestroy()
