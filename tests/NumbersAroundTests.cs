@@ -50,7 +50,7 @@ public class NumbersAroundTests : EngineTest
         sensor.IsAvailable = true;
         KinectManager.Start();
         HitBalloon game = Scene();
-        Host.Run(3);
+        Host.Run(3.1f);
         Assert.Equal(2, Host.Find<Balloon>().Count);
 
         Input.mousePosition = new Vector3(Screen.width / 2 + 300, Screen.height / 2);
