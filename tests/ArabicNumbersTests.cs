@@ -62,14 +62,11 @@ public class ArabicNumbersTests : EngineTest
         Host.Run(1.9f);
         Assert.DoesNotContain(Host.Find<Transform>(), t => t.name == "win(Clone)");
         Host.Run(0.1f);
-        Assert.Same(game.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(game);
 
         game.Return();
-        Host.Frame();
+        AssertReturned<CatchFruit>(game.backClip[4]);
         Assert.Same(game.backClip[3], audio.oneShots.Last());
-        Assert.Same(game.backClip[4], audio.clip);
-        Assert.Empty(Host.Find<CatchFruit>());
     }
 
     [Fact]

@@ -88,13 +88,10 @@ public class EarthDefenderTests : EngineTest
         king.gameObject.SendMessage("PushRubbish");
         Assert.True(trash.GetComponent<Animator>().GetBool("Show"));
         trash.gameObject.SendMessage("EndAnimation");
-        Assert.Same(parkour.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(parkour);
 
         parkour.Return();
-        Host.Frame();
-        Assert.Same(parkour.menuMusic, audio.clip);
-        Assert.Empty(Host.Find<Parkour>());
+        AssertReturned<Parkour>(parkour.menuMusic);
     }
 
     [Fact]

@@ -84,6 +84,21 @@ public abstract class EngineTest : IDisposable
         return new Joint { Position = new CameraSpacePoint { X = x, Y = y, Z = z } };
     }
 
+    /// <summary>The win scene shows under the game and the sensor has stopped.</summary>
+    protected void AssertWon(Component game)
+    {
+        Assert.Same(game.transform, Named("win(Clone)").transform.parent);
+        Assert.False(sensor.IsOpen);
+    }
+
+    /// <summary>After the game's Return, the music is the menu's again and the game is gone.</summary>
+    protected void AssertReturned<T>(AudioClip music)
+    {
+        Host.Frame();
+        Assert.Same(music, audio.clip);
+        Assert.Empty(Host.Find<T>());
+    }
+
     /// <summary>A lesson menu, of type T, with its panels and clips (0 the click, 1 the music),
     /// handed the game prefab and started.</summary>
     public static dynamic Menu<T>(GameObject game) where T : MonoBehaviour, new()

@@ -121,12 +121,9 @@ public class FlowerBlossomTests : EngineTest
         Assert.DoesNotContain(Host.Find<Transform>(), t => t.name == "win(Clone)");
         Host.Run(0.1f);
         PlantFlower plant = Live<PlantFlower>();
-        Assert.Same(plant.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(plant);
         plant.Return();
-        Host.Frame();
-        Assert.Same(plant.menuMusic, audio.clip);
-        Assert.Empty(Host.Find<PlantFlower>());
+        AssertReturned<PlantFlower>(plant.menuMusic);
     }
 
     [Fact]

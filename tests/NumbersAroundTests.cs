@@ -69,9 +69,13 @@ public class NumbersAroundTests : EngineTest
         Assert.Equal((1f, 0f), (balloon.explosionDi.color.r, balloon.explosionDi.color.g));
         Assert.Equal(1, balloon.item.GetComponent<Rigidbody2D>().gravityScale);
         float pushed = balloon.GetComponent<Rigidbody2D>().force.x;
+        Input.SetMouseButton(0, false);
         Host.Frame();
         Assert.Empty(Host.Find<Bullet>());
         Assert.Equal(pushed, balloon.GetComponent<Rigidbody2D>().force.x);
+        Input.touches.Add(new Touch { position = new Vector2(0, 0), phase = TouchPhase.Began });
+        Host.Frame();
+        Assert.True(Live<Bullet>().transform.parent.GetComponent<Rigidbody2D>().force.x < 0);
 
         Transform grass = new GameObject("草地背景").transform;
         balloon.item.transform.position = new Vector3(50, -250);
@@ -90,8 +94,7 @@ public class NumbersAroundTests : EngineTest
         int balloons = Host.Find<Balloon>().Count;
         Host.Run(3);
         Assert.Equal(balloons, Host.Find<Balloon>().Count);
-        Assert.Same(game.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(game);
     }
 
     [Fact]

@@ -86,12 +86,9 @@ public class SpringFestivalTests : EngineTest
         Assert.True(Live<Chunlian>().duilian.activeSelf && Live<Menshen>().menshen.activeSelf);
         Assert.True(Live<Bianpao>().GetComponent<Animator>().GetBool("Show") && Live<Denglong>().GetComponent<Animator>().GetBool("Show"));
         Live<Bianpao>().gameObject.SendMessage("EndAnimator");
-        Assert.Same(drive.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(drive);
         drive.Return();
-        Host.Frame();
-        Assert.Same(drive.menuMusic, audio.clip);
-        Assert.Empty(Host.Find<DriveMonster>());
+        AssertReturned<DriveMonster>(drive.menuMusic);
     }
 
     [Fact]

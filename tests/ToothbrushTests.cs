@@ -82,8 +82,7 @@ public class ToothbrushTests : EngineTest
         Take(brush, brush.maojin);
         Assert.Same(brush.clip[3], audio.oneShots.Last());
         Host.Run(3);
-        Assert.Same(brush.transform, Named("win(Clone)").transform.parent);
-        Assert.False(sensor.IsOpen);
+        AssertWon(brush);
     }
 
     [Fact]
