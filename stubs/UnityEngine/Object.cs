@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        /// <summary>Copies the hierarchy and its public fields; the copy is named "<name>(Clone)".</summary>
+        /// <summary>Copies the hierarchy and its public fields; the copy's name ends in "(Clone)".</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)(Object)Host.Clone(original as GameObject);
