@@ -33,7 +33,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>Seconds each frame takes.</summary>
-        public static float frameTime = 0.02f;
+        private const float frameTime = 0.02f;
 
         /// <summary>A prefab: it and its children stay out of the frame loop until instantiated.</summary>
         public static GameObject Prefab(string name)
@@ -83,11 +83,12 @@ namespace UnityEngine
                     Step(routine);
                 }
             }
-            foreach (GameObject gameObject in destroyQueue.ToList())
+            while (destroyQueue.Count > 0)
             {
+                GameObject gameObject = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
                 Destroy(gameObject);
             }
-            destroyQueue.Clear();
             Input.EndFrame();
         }
 
@@ -112,7 +113,6 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             Time.time = 0;
-            frameTime = 0.02f;
             Input.Clear();
             Screen.SetResolution(1024, 768, false);
             Application.quitRequested = false;
