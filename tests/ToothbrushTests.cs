@@ -86,7 +86,7 @@ public class ToothbrushTests : EngineTest
     }
 
     [Fact]
-    public void StepsKeepTheirOrderAndTheCursorItsBounds()
+    public void StepsKeepTheirOrderWhileCursorAndBrushFollowTheirInput()
     {
         sensor.IsAvailable = true;
         Object.Instantiate(Game());
@@ -109,6 +109,18 @@ public class ToothbrushTests : EngineTest
         sensor.SendFrame(Pose(0.15f, 0.01f));
         Host.Frame();
         Assert.Equal(start.x + 30, cursor.localPosition.x, 3);
+
+        Take(brush, brush.yashua);
+        Take(brush, brush.yagao);
+        Transform yashua = Live<Yashua>().transform;
+        Input.SetMouseButton(0, true);
+        Input.mousePosition = new Vector3(400, 300);
+        Host.Frame();
+        Assert.Equal(new Vector3(610 - Screen.width / 2, 300 - Screen.height / 2, -5), yashua.position);
+        Input.SetMouseButton(0, false);
+        Input.touches.Add(new Touch { position = new Vector2(500, 200), phase = TouchPhase.Began });
+        Host.Frame();
+        Assert.Equal(new Vector3(710 - Screen.width / 2, 200 - Screen.height / 2, -5), yashua.position);
     }
 
     [Fact]
