@@ -54,6 +54,9 @@ public class ArabicNumbersTests : EngineTest
         Assert.Equal(digit.ToString(), game.correctNum.text);
         Host.Run(2);
         Assert.False(game.judge[1].activeSelf);
+        Assert.All(Dropped(game), f => Assert.Equal(0, f.GetComponent<Animator>().GetInteger("State")));
+        Host.Run(1);
+        Assert.All(Dropped(game), f => Assert.Equal(1, f.GetComponent<Animator>().GetInteger("State")));
         for (int i = 0; i < 20; i++)
         {
             Trigger(game.king, game.fruits[int.Parse(game.correctNum.text)]);

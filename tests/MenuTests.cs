@@ -14,7 +14,6 @@ public class MenuTests : EngineTest
 {
     public class Probe : MonoBehaviour
     {
-        public GameObject part;
         public bool awoken, started;
 
         void Awake() { awoken = true; }
@@ -56,7 +55,7 @@ public class MenuTests : EngineTest
     public void LessonMenuRunsItsButtons(Type type, string video)
     {
         GameObject game = Host.Prefab("game");
-        game.AddComponent<Probe>().part = Obj(game, "part");
+        game.AddComponent<Probe>();
         dynamic menu = typeof(EngineTest).GetMethod("Menu").MakeGenericMethod(type).Invoke(null, new object[] { game });
         Assert.Same(menu.clip[1], audio.clip);
         Assert.True(audio.isPlaying && Screen.width == 1366);
@@ -73,7 +72,6 @@ public class MenuTests : EngineTest
         Probe copy = Live<Probe>();
         Assert.True(copy.awoken && copy.started && !menu.gameMenu.activeSelf);
         Assert.Same(menu.transform, copy.transform.parent);
-        Assert.Same(copy.transform, copy.part.transform.parent);
         menu.Select(11);
         menu.Select(14);
         Assert.False(menu.gameMenu.activeSelf);

@@ -26,8 +26,10 @@ public class ToothbrushTests : EngineTest
         brush.fight = fight.gameObject;
         fight.toothbrush = brush;
         fight.yachongNumText = Add<Text>(fight.gameObject, "count");
-        fight.yachongs = Enumerable.Range(0, 10).Select(i => Add<Animator>(fight.gameObject, i.ToString(), false).gameObject).ToArray();
-        foreach (GameObject bug in fight.yachongs)
+        // Five slots, each twice among the ten, so that a slot surely comes back after its bug died.
+        GameObject[] slots = Enumerable.Range(0, 5).Select(i => Add<Animator>(fight.gameObject, i.ToString(), false).gameObject).ToArray();
+        fight.yachongs = slots.Concat(slots).ToArray();
+        foreach (GameObject bug in slots)
         {
             Yachong yachong = bug.AddComponent<Yachong>();
             yachong.fight = fight;
@@ -66,6 +68,7 @@ public class ToothbrushTests : EngineTest
         {
             Assert.Equal(left.ToString(), fight.yachongNumText.text);
             Yachong bug = Host.Find<Yachong>().Single(y => y.gameObject.activeInHierarchy);
+            Assert.NotEqual(2, bug.GetComponent<Animator>().GetInteger("Status"));
             Trigger(yashua, bug);
             Assert.Equal(1, yashua.GetComponent<Animator>().GetInteger("Status"));
             Trigger(bug, yashua);
@@ -83,6 +86,9 @@ public class ToothbrushTests : EngineTest
         Assert.Same(brush.clip[3], audio.oneShots.Last());
         Host.Run(3);
         AssertWon(brush);
+        brush.gameObject.SendMessage("DestroySelf");
+        AssertReturned<Brush>(brush.clip[1]);
+        Assert.Same(brush.clip[0], audio.oneShots.Last());
     }
 
     [Fact]

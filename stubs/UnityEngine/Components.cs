@@ -53,7 +53,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1;
 
         public void SetInteger(string name, int value) { parameters[name] = value; }

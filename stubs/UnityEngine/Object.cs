@@ -59,6 +59,11 @@ namespace UnityEngine
             else
             {
                 Host.coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
+                // A deactivated Animator goes back to its default parameters.
+                foreach (Animator animator in Host.objects.Where(o => !o.activeInHierarchy).SelectMany(o => o.components.OfType<Animator>()))
+                {
+                    animator.parameters.Clear();
+                }
             }
         }
 
