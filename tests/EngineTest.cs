@@ -18,7 +18,6 @@ public abstract class EngineTest : IDisposable
     public void Dispose()
     {
         KinectManager.Stop();
-        KinectManager.SetTips(true);
         KinectManager.NewBodyEvent = null;
         KinectManager.NewGestureEvent = null;
         sensor.IsAvailable = false;

@@ -35,6 +35,8 @@ public class KinectTests : EngineTest
         KinectManager.SetTips(false);
         Assert.False(tips.activeSelf);
         Assert.True(KinectManager.Start());
+        Assert.True(tips.activeSelf);
+        Assert.Equal(RenderMode.ScreenSpaceOverlay, tips.GetComponent<Canvas>().renderMode);
         KinectManager.Stop();
         sensor.SendFrame(body);
         Assert.Equal(3, got.Count);

@@ -25,8 +25,8 @@ public static class KinectManager
     private static bool tracked;
 
     /// <summary>
-    /// Opens the sensor and its body reader once; later calls reuse them. Returns whether a sensor
-    /// is available.
+    /// Opens the sensor and its body reader once; later calls reuse them. Shows the hint again after
+    /// SetTips(false). Returns whether a sensor is available.
     /// </summary>
     public static bool Start()
     {
@@ -38,9 +38,13 @@ public static class KinectManager
             reader = sensor.BodyFrameSource.OpenReader();
             reader.FrameArrived += FrameArrived;
             tips = new GameObject("KinectTips");
-            tips.AddComponent<Text>().text = "请小朋友站到体感器前面";
+            tips.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+            Text text = tips.AddComponent<Text>();
+            text.font = Resources.GetBuiltinResource<Font>("Arial.ttf");
+            text.text = "请小朋友站到体感器前面";
             tracked = false;
         }
+        showTips = true;
         UpdateTips();
         return sensor.IsAvailable;
     }
@@ -62,7 +66,7 @@ public static class KinectManager
 
     /// <summary>
     /// The hint shows while the sensor is open and tracks nobody; SetTips(false) hides it until
-    /// SetTips(true).
+    /// SetTips(true) or the next Start.
     /// </summary>
     public static void SetTips(bool show)
     {

@@ -14,6 +14,27 @@ namespace UnityEngine
         public Rect rect;
     }
 
+    public class Font : Object
+    {
+    }
+
+    public static class Resources
+    {
+        /// <summary>An asset built into the engine, such as the font "Arial.ttf".</summary>
+        public static T GetBuiltinResource<T>(string path) where T : Object, new()
+        {
+            return new T { name = path };
+        }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay }
+
+    /// <summary>Where UI draws; ScreenSpaceOverlay draws it over the whole screen.</summary>
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+    }
+
     /// <summary>The world is one unit a pixel, its origin at the middle of the screen.</summary>
     public class Camera : Behaviour
     {
@@ -116,6 +137,7 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         public string text;
+        public Font font;
     }
 
     public class Image : Behaviour
