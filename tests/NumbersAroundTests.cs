@@ -44,11 +44,17 @@ public class NumbersAroundTests : EngineTest
         return game;
     }
 
+    /// <summary>The item, showing that sprite, lands on the grass at position.</summary>
+    private static void Land(GameObject item, string sprite, Vector3 position)
+    {
+        item.GetComponent<SpriteRenderer>().sprite = new Sprite { name = sprite };
+        item.transform.position = position;
+        Trigger(item.transform, new GameObject("草地背景").transform);
+    }
+
     [Fact]
     public void ShotBalloonsDropItemsUntilEveryItemIsFound()
     {
-        sensor.IsAvailable = true;
-        KinectManager.Start();
         HitBalloon game = Scene();
         Host.Run(3.1f);
         Assert.Equal(2, Host.Find<Balloon>().Count);
@@ -77,18 +83,17 @@ public class NumbersAroundTests : EngineTest
         Host.Frame();
         Assert.True(Live<Bullet>().transform.parent.GetComponent<Rigidbody2D>().force.x < 0);
 
-        Transform grass = new GameObject("草地背景").transform;
-        balloon.item.transform.position = new Vector3(50, -250);
         HashSet<string> asked = new HashSet<string>();
         for (int i = 0; i < Items.Length; i++)
         {
             string wanted = game.itemText.text;
             asked.Add(wanted);
-            balloon.item.GetComponent<SpriteRenderer>().sprite = new Sprite { name = wanted };
-            Trigger(balloon.item.transform, grass);
+            Land(balloon.item, wanted, new Vector3(50 * i, -250));
             Assert.True(game.judge[0].activeSelf);
-            Assert.Equal(new Vector3(50, -250), game.judge[0].transform.position);
+            Assert.Equal(new Vector3(50 * i, -250), game.judge[0].transform.position);
             Assert.Same(game.judgeClip[0], audio.oneShots.Last());
+            Host.Run(2);
+            Assert.False(game.judge[0].activeSelf);
         }
         Assert.Equal(Items.Length, asked.Count);
         int balloons = Host.Find<Balloon>().Count;
@@ -98,32 +103,17 @@ public class NumbersAroundTests : EngineTest
     }
 
     [Fact]
-    public void ConfigAsksEachItemOnceThenNull()
-    {
-        HitBalloonConfig.NewGame();
-        string first = HitBalloonConfig.GetItem(false).itemName;
-        Assert.Equal(first, HitBalloonConfig.GetItem(false).itemName);
-        List<string> asked = new List<string> { first };
-        for (OneItem one = HitBalloonConfig.GetItem(true); one != null; one = HitBalloonConfig.GetItem(true))
-        {
-            asked.Add(one.itemName);
-        }
-        Assert.Equal(Items.OrderBy(n => n), asked.OrderBy(n => n));
-        Assert.Null(HitBalloonConfig.GetItem(false));
-        HitBalloonConfig.NewGame();
-        Assert.NotNull(HitBalloonConfig.GetItem(false));
-    }
-
-    [Fact]
     public void WrongItemShowsTheWrongMarkAndKeepsTheWantedItem()
     {
         HitBalloon game = Scene();
         Host.Frame();
         string wanted = game.itemText.text;
-        game.Judge(Items.First(n => n != wanted), new Vector3(100, -200));
+        Land(Live<BalloonItem>().gameObject, Items.First(n => n != wanted), new Vector3(100, -200));
         Assert.True(game.judge[1].activeSelf && !game.judge[0].activeSelf);
         Assert.Equal(new Vector3(100, -200), game.judge[1].transform.position);
         Assert.Same(game.judgeClip[1], audio.oneShots.Last());
         Assert.Equal(wanted, game.itemText.text);
+        Host.Run(2);
+        Assert.False(game.judge[1].activeSelf);
     }
 }

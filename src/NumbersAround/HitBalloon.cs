@@ -51,8 +51,8 @@ namespace NumbersAround
         }
 
         /// <summary>
-        /// Shows the right or wrong mark where the item landed. A right answer asks the next item,
-        /// and after the last one the win scene appears 2 seconds later.
+        /// Shows the right or wrong mark where the item landed, for 2 seconds. A right answer asks
+        /// the next item, and after the last one the win scene appears 2 seconds later.
         /// </summary>
         public void Judge(string itemName, Vector3 position)
         {
@@ -66,6 +66,7 @@ namespace NumbersAround
             judge[index].SetActive(false);
             judge[index].SetActive(true);
             source.PlayOneShot(judgeClip[index]);
+            Invoke("HideJudge", 2);
             if (index == 0)
             {
                 one = HitBalloonConfig.GetItem(true);
@@ -80,9 +81,14 @@ namespace NumbersAround
             }
         }
 
+        void HideJudge()
+        {
+            judge[0].SetActive(false);
+            judge[1].SetActive(false);
+        }
+
         void ShowWin()
         {
-            KinectManager.Stop();
             Tools.AddChild(gameObject, win);
         }
     }
