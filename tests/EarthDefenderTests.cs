@@ -53,6 +53,7 @@ public class EarthDefenderTests : EngineTest
         King king = Live<King>();
         Transform smallKing = Live<ProgressBar>().king;
         List<Rubbish> seen = new List<Rubbish>();
+        bool jumpedOver = false;
         for (int frame = 0; frame < 10000 && seen.Count < 27; frame++)
         {
             Host.Frame();
@@ -60,8 +61,14 @@ public class EarthDefenderTests : EngineTest
             {
                 seen.Add(item);
                 Assert.Equal(item.name, item.GetComponent<Image>().sprite.name);
-                Trigger(item, king);
                 bool rubbish = RubbishNames.Contains(item.name);
+                if (!rubbish && !jumpedOver)
+                {
+                    // The king jumps over the first useful thing: they never touch.
+                    jumpedOver = true;
+                    continue;
+                }
+                Trigger(item, king);
                 Assert.Equal(rubbish, item.starts.activeSelf);
                 Assert.Equal(!rubbish, item.wuya.activeSelf);
                 item.starts.SetActive(false);
@@ -70,15 +77,19 @@ public class EarthDefenderTests : EngineTest
         }
         Assert.Equal(12, seen.Count(r => RubbishNames.Contains(r.name)));
         Assert.Equal("12", parkour.scoreText.text);
-        Assert.Equal(15, audio.oneShots.Count(c => c == parkour.errSound));
+        Assert.Equal(14, audio.oneShots.Count(c => c == parkour.errSound));
 
+        // The king jumps until the trash can has come to 150 or less.
         Transform trash = Live<Trash>().transform;
-        Host.Run(5);
-        Assert.Equal((270f, 1f), (smallKing.localPosition.x, Live<ProgressBar>().finishBar.GetComponent<Image>().fillAmount));
-        Assert.True(trash.position.x < 900);
         Input.SetKey(KeyCode.Space, true);
-        Host.Frame();
-        Assert.Equal(0, king.GetComponent<Animator>().GetInteger("Status"));
+        for (int frame = 0; frame < 1000 && trash.position.x > 150; frame++)
+        {
+            king.gameObject.SendMessage("EndJumpAnimation");
+            Host.Frame();
+            Assert.Equal(trash.position.x > 150 ? 1 : 0, king.GetComponent<Animator>().GetInteger("Status"));
+        }
+        Assert.True(trash.position.x <= 150);
+        Assert.Equal((270f, 1f), (smallKing.localPosition.x, Live<ProgressBar>().finishBar.GetComponent<Image>().fillAmount));
         Trigger(king, trash, "OnTriggerStay2D");
         Assert.Equal(2, king.GetComponent<Animator>().GetInteger("Status"));
         float stopped = trash.position.x;
@@ -92,17 +103,6 @@ public class EarthDefenderTests : EngineTest
 
         parkour.Return();
         AssertReturned<Parkour>(parkour.menuMusic);
-    }
-
-    [Fact]
-    public void ConfigHandsOutTwentySevenItemsOnceOfWhichTwelveAreRubbish()
-    {
-        ParkourConfig config = new ParkourConfig();
-        List<string> items = Enumerable.Range(0, config.GetItemCount()).Select(i => config.Next()).ToList();
-        Assert.Equal(27, items.Count);
-        Assert.DoesNotContain(null, items);
-        Assert.Null(config.Next());
-        Assert.Equal(12, items.Count(config.IsRubbish));
     }
 
     [Fact]

@@ -47,9 +47,8 @@ namespace EarthDefender
                 transform.position.y,
                 transform.position.z);
 
-                // The parent's position is tested, not this one. KingCannotJump repeats every
-                // frame while moving past 150.
-                if (transform.parent.position.x <= 150)
+                // Once the can has come to 150 or less, KingCannotJump repeats every frame.
+                if (transform.position.x <= 150)
                 {
                     ParkourEventData data = new ParkourEventData()
                     {
