@@ -111,13 +111,14 @@ public class FlowerBlossomTests : EngineTest
                 Assert.Equal(prop, operate.GetComponent<Animator>().GetInteger("Prop"));
                 operate.gameObject.SendMessage("EndAnimation");
                 Assert.False(operate.gameObject.activeSelf || tips[i].GetComponent<Image>().enabled);
+                // The spray kills this flower's bug only.
+                Assert.Equal(tips.Select((t, j) => prop == 4 && j <= i), tips.Select(t => t.chongZiAnimator.GetBool("Die")));
             }
             Assert.All(flowers, f => Assert.True(f.flower.zhongZi.gameObject.activeSelf));
             Assert.All(flowers, f => Assert.Equal(step >= 1, f.flower.huaLei.gameObject.activeSelf));
             Assert.All(flowers, f => Assert.Equal(step == 4, f.flower.chengHua.gameObject.activeSelf && f.flower.stars.activeSelf));
             Host.Run(step < 4 ? 14 : 7.9f);
         }
-        Assert.All(tips, t => Assert.True(t.chongZiAnimator.GetBool("Die")));
         Assert.DoesNotContain(Host.Find<Transform>(), t => t.name == "win(Clone)");
         Host.Run(0.1f);
         PlantFlower plant = Live<PlantFlower>();

@@ -57,7 +57,7 @@ namespace FlowerBlossom
             {
                 image.enabled = false;
             }
-            else if (data.action == ActionType.EndOperateAnimation && data.prop == "杀虫剂")
+            else if (data.action == ActionType.EndOperateAnimation && data.flower == flowerName && data.prop == "杀虫剂")
             {
                 chongZiAnimator.SetBool("Die", true);
             }
