@@ -101,14 +101,24 @@ public class SpringFestivalTests : EngineTest
         DriveMonster drive = Live<DriveMonster>();
         Transform baby = Live<Baby>().transform;
         Transform monster = Live<Monster>().transform;
-        for (int i = 0; i < 3; i++)
+        // A wrong pick, then the right one, in rounds 0, 2 and 4: the third wrong pick is on the
+        // firecrackers, and their right pick comes while the monster takes the baby.
+        for (int i = 0; i < Asked.Length; i++)
         {
             Host.Run(1);
-            drive.OnTouchSelect(Shown(drive).FindIndex(n => n != "春联"));
+            if (i % 2 == 0)
+            {
+                drive.OnTouchSelect(Shown(drive).FindIndex(n => n != Asked[i]));
+                baby.gameObject.SendMessage("PlayNormal");
+                Assert.Equal(i == 4 ? 45 : 0, baby.localEulerAngles.z);
+                Host.Run(1);
+            }
+            drive.OnTouchSelect(Shown(drive).IndexOf(Asked[i]));
             baby.gameObject.SendMessage("PlayNormal");
         }
-        Assert.Equal(45, baby.localEulerAngles.z);
-        Host.Run(1);
+        Assert.True(Live<Bianpao>().GetComponent<Animator>().GetBool("Show"));
+        Live<Bianpao>().gameObject.SendMessage("EndAnimator");
+        Assert.DoesNotContain(Host.Find<Transform>(), t => t.name == "win(Clone)");
         Assert.True(monster.position.x > 0);
         Assert.Equal(monster.position.x - 60, baby.position.x, 5.0);
         Assert.False(drive.resetScene.activeSelf);
@@ -117,6 +127,7 @@ public class SpringFestivalTests : EngineTest
         Assert.False(Named("KinectTips").activeSelf);
         drive.ReStart();
         Host.Run(1.1f);
+        Assert.True(Named("KinectTips").activeSelf);
         DriveMonster fresh = Live<DriveMonster>();
         Assert.NotSame(drive, fresh);
         Assert.Same(menu.transform, fresh.transform.parent);

@@ -4,7 +4,7 @@ namespace SpringFestival
 {
     /// <summary>
     /// The third wrong choice lets the monster take the baby and walk off with it; the game is lost
-    /// 3 seconds later. The end of the firecrackers, always the last item, wins the game.
+    /// 3 seconds later. Until then, the end of the firecrackers, always the last item, wins the game.
     /// </summary>
     public class Monster : MonoBehaviour
     {
@@ -29,7 +29,7 @@ namespace SpringFestival
                     Invoke("SendFail", 3);
                 }
             }
-            else if (data.action == ActionType.EndBianpao)
+            else if (data.action == ActionType.EndBianpao && !walking)
             {
                 Send(ActionType.Win);
             }
