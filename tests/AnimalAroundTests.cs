@@ -34,7 +34,7 @@ public class AnimalAroundTests : EngineTest
         sensor.IsAvailable = true;
         dynamic menu = Menu<MenuAnimal>(Game());
         menu.Select(12);
-        Host.Run(1);
+        Host.Run(2);
         Assert.All(Host.Find<Animator>(), a => Assert.True(a.GetBool("Shake")));
         Transform mosquito = Part("蚊子");
         sensor.SendFrame(Pose(-0.3f, 0.35f));
@@ -78,7 +78,7 @@ public class AnimalAroundTests : EngineTest
         Assert.Equal(new[] { "青蛙", "小狗", "小猫", "小熊", "蜜蜂" }, FoodNames.Select(FeedAnimalConfig.GetAnimal));
         sensor.IsAvailable = true;
         Object.Instantiate(Game());
-        Host.Run(1);
+        Host.Run(2);
         Transform rat = Part("老鼠");
         sensor.SendFrame(Pose(0.3f, 0.35f));
         sensor.SendFrame(Pose(0.3f, 0.35f, HandState.Closed));

@@ -86,6 +86,9 @@ public class ArabicNumbersTests : EngineTest
             asked.Add(one.CorrectNumber);
         }
         Assert.Equal(Enumerable.Range(0, 10).SelectMany(d => new[] { d, d }), asked.OrderBy(d => d));
+        // Every digit, 9 too, is dealt as a wrong fruit.
+        IEnumerable<OneCatch> rounds = Enumerable.Range(0, 200).Select(i => new CatchConfig().GetCatch(false));
+        Assert.Equal(Enumerable.Range(0, 10), rounds.SelectMany(c => c.RandomNumber.Where(n => n != c.CorrectNumber)).Distinct().OrderBy(d => d));
     }
 
     [Fact]

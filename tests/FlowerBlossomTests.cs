@@ -69,6 +69,8 @@ public class FlowerBlossomTests : EngineTest
         Trigger(cursor, tool);
         sensor.SendFrame(Pose(0, 0, HandState.Closed));
         Assert.Same(cursor.transform.parent, tool.parent);
+        // The cursor's collider, switched off on the grab, leaves the tool.
+        Trigger(cursor, tool, "OnTriggerExit2D");
         Vector3 held = tool.position;
         sensor.SendFrame(Pose(0.01f, 0.01f, HandState.Closed));
         Host.Frame();

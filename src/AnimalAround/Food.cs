@@ -41,7 +41,7 @@ namespace AnimalAround
         /// <returns></returns>
         private IEnumerator Shake()
         {
-            yield return UnityEngine.Random.Range(0f, 1f);
+            yield return new WaitForSeconds(UnityEngine.Random.Range(0f, 1f));
             this.originalPos = transform.position;
             // Matched on exact x only. A food whose x is not in FoodPositions gets -1 here.
             this.posIndex = FeedAnimalConfig.FoodPositions.FindIndex(p => p.x == this.originalPos.x);

@@ -63,7 +63,7 @@ namespace ArabicNumbers
             while(true)
             {
                 System.Random r = new System.Random ();
-                int Error1 = r.Next (0, 9);
+                int Error1 = r.Next (0, 10);
                 if (Error1 != CorrectNum)
                 {
                     return Error1;
@@ -80,7 +80,7 @@ namespace ArabicNumbers
             while(true)
             {
                 System.Random r = new System.Random ();
-                int Error2 = r.Next (0, 9);
+                int Error2 = r.Next (0, 10);
                 if (Error2 != CorrectNum&&Error2!=Error1)
                 {
                     return Error2;

@@ -62,6 +62,10 @@ namespace EarthDefender
             }
         }
 
+        private void OnDestroy()
+        {
+            ParkourEventManager.parkourEvent -= ArrivedEvent;
+        }
     }
 
 }

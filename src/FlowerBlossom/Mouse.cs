@@ -135,9 +135,9 @@ namespace FlowerBlossom
         }
         void OnTriggerExit2D(Collider2D collider)
         {
-            // Leaving any of the four props clears the candidate, even if it is not the one
-            // stored.
-            if (collider.name == "种子" || collider.name == "水壶" || collider.name == "肥料" || collider.name == "杀虫剂")
+            // Leaving any of the four props clears the candidate while nothing is held, even if it
+            // is not the one stored.
+            if (!bgrab && (collider.name == "种子" || collider.name == "水壶" || collider.name == "肥料" || collider.name == "杀虫剂"))
             {
                 grabProp = null;
             }

@@ -44,6 +44,7 @@ namespace Toothbrush
             {
                 toothbrush.NextStep("Yachong");
                 gameObject.SetActive(false);
+                return;
             }
             System.Random r = new System.Random();
             // Picks any of ten slots, so yachongs needs at least ten entries. A slot that is
