@@ -33,7 +33,7 @@ namespace NumbersAround
             else
             {
 
-                GetComponent<SpriteRenderer>().sprite = itemSprites[(int)UnityEngine.Random.Range(0, itemSprites.Length)];
+                GetComponent<SpriteRenderer>().sprite = itemSprites[UnityEngine.Random.Range(0, itemSprites.Length)];
 
             }
         }

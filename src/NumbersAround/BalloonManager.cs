@@ -18,7 +18,7 @@ namespace NumbersAround
         /// </summary>
         void CreateBalloon()
         {
-            GameObject balloon = Tools.AddChild(this.gameObject, prefab_balloon) as GameObject;
+            GameObject balloon = Tools.AddChild(this.gameObject, prefab_balloon);
             balloon.transform.position = prefab_balloon.transform.position;
             Invoke("CreateBalloon", UnityEngine.Random.Range(2f, 3f));
         }
