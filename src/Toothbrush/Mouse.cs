@@ -44,9 +44,6 @@ namespace Toothbrush
 
         void Update()
         {
-
-            Vector3 position = this.gameObject.transform.localPosition;
-
             if (Vector3.Distance(transform.localPosition, targetPostion) > 2)
             {
                 transform.localPosition = Vector3.Lerp(transform.localPosition, targetPostion, Time.time);
