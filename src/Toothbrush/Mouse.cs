@@ -29,15 +29,15 @@ namespace Toothbrush
 
         void ArrivedBody(Body body)
         {
-            Vector3 BodyPosition = new Vector3(body.Joints[JointType.HandRight].Position.X, body.Joints[JointType.HandRight].Position.Y);
+            Vector3 handPosition = new Vector3(body.Joints[JointType.HandRight].Position.X, body.Joints[JointType.HandRight].Position.Y);
 
             Vector3 newPositon = new Vector3();
             // Moves by the hand's change since the last body frame, scaled by 3000 across and 1500
             // up. A 0.01 m hand move shifts it 30 by 15 units.
-            newPositon.x = this.gameObject.transform.localPosition.x + (BodyPosition.x - oldHandPosition.x) * 3000;
-            newPositon.y = this.gameObject.transform.localPosition.y + (BodyPosition.y - oldHandPosition.y) * 1500;
+            newPositon.x = this.gameObject.transform.localPosition.x + (handPosition.x - oldHandPosition.x) * 3000;
+            newPositon.y = this.gameObject.transform.localPosition.y + (handPosition.y - oldHandPosition.y) * 1500;
 
-            oldHandPosition = BodyPosition;
+            oldHandPosition = handPosition;
 
             move(newPositon);
         }

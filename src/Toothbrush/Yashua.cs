@@ -35,15 +35,15 @@ namespace Toothbrush
 
         void ArrivedBody(Body body)
         {
-            Vector3 BodyPosition = new Vector3(body.Joints[JointType.HandRight].Position.X, body.Joints[JointType.HandRight].Position.Y);
+            Vector3 handPosition = new Vector3(body.Joints[JointType.HandRight].Position.X, body.Joints[JointType.HandRight].Position.Y);
 
             Vector3 newPositon = new Vector3();
             // Uses the same relative hand mapping as Mouse: a 0.01 m hand move shifts it 30 units
             // across and 15 up.
-            newPositon.x = this.gameObject.transform.localPosition.x + (BodyPosition.x - oldHandPosition.x) * 3000;
-            newPositon.y = this.gameObject.transform.localPosition.y + (BodyPosition.y - oldHandPosition.y) * 1500;
+            newPositon.x = this.gameObject.transform.localPosition.x + (handPosition.x - oldHandPosition.x) * 3000;
+            newPositon.y = this.gameObject.transform.localPosition.y + (handPosition.y - oldHandPosition.y) * 1500;
 
-            oldHandPosition = BodyPosition;
+            oldHandPosition = handPosition;
 
             move(newPositon);
         }
